@@ -128,12 +128,13 @@ public partial class Scene
         return body;
     }
 
-    /// <summary>A solid ground-layer surface from x1 to x2 with its top at y.</summary>
-    public GameObject Surface(Transform parent, string name, string tag, float x1, float x2, float y, float height)
+    /// <summary>A solid ground-layer surface from x1 to x2 with its top at y, 0.3 thick: the player's
+    /// drop-through ray starts 0.5 under his feet, so it finds only surfaces lower down.</summary>
+    public GameObject Surface(Transform parent, string name, string tag, float x1, float x2, float y)
     {
-        var go = Obj(name, parent, (x1 + x2) / 2, y - height / 2, tag, GroundLayer);
-        Box(go, x2 - x1, height, false);
-        Render(go, x2 - x1, height);
+        var go = Obj(name, parent, (x1 + x2) / 2, y - 0.15f, tag, GroundLayer);
+        Box(go, x2 - x1, 0.3f, false);
+        Render(go, x2 - x1, 0.3f);
         return go;
     }
 

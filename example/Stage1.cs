@@ -31,10 +31,10 @@ public partial class Scene
             return enemy;
         }
 
-        Surface(stage, "Land1", "Land", -9, 6, top, 4);
-        Surface(stage, "Platform1", "Land", -4, -1, -1.2f, 0.3f);
-        Surface(stage, "Water1", "Water", 6, 10, top, 4);
-        Surface(stage, "Land2", "Land", 10, 44, top, 4);
+        Surface(stage, "Land1", "Land", -9, 6, top);
+        Surface(stage, "Platform1", "Land", -4, -1, -1.2f);
+        Surface(stage, "Water1", "Water", 6, 10, top);
+        Surface(stage, "Land2", "Land", 10, 44, top);
 
         // Runners: the spawner is the stage data itself, so entering the stage starts it again.
         var runner = Prefab("Enemy2", "enemy");
@@ -68,9 +68,9 @@ public partial class Scene
         var bridge = Obj("CayCau", stage, 52, top);
         Box(bridge, 6, 1, true, 3, 0.5f);
         var cayCau = bridge.AddComponent<CayCau>();
-        cayCau.Listchild = Enumerable.Range(0, 6).Select(i => Surface(bridge.transform, "Plank" + i, "Land", i, i + 1, 0, 0.3f)).ToList();
-        Surface(stage, "Water2", "Water", 44, 58, top, 4);
-        Surface(stage, "Land3", "Land", 58, 100, top, 4);
+        cayCau.Listchild = Enumerable.Range(0, 6).Select(i => Surface(bridge.transform, "Plank" + i, "Land", i, i + 1, 0)).ToList();
+        Surface(stage, "Water2", "Water", 44, 58, top);
+        Surface(stage, "Land3", "Land", 58, 100, top);
 
         var water = Obj("EnemyWater", stage, 47, top);
         var waterEnemy = water.AddComponent<EnemyWater>();

@@ -82,11 +82,12 @@ public partial class Scene
         Animate(background, Clip("Background2Stand", 1, true), Clip("Background2", 8, false, ("StartAni", 0), ("EndAni", 8)));
     }
 
-    /// <summary>The floor under the whole corridor, ground for the player, the enemies and the items.</summary>
+    /// <summary>The floor under the whole corridor, ground for the player, the enemies and the items;
+    /// 0.3 thick, as a Surface.</summary>
     GameObject Floor(Transform parent, string tag)
     {
-        var floor = Obj("Floor", parent, 0, CorridorFloor - 0.5f, tag, GroundLayer);
-        Box(floor, 6, 1, false);
+        var floor = Obj("Floor", parent, 0, CorridorFloor - 0.15f, tag, GroundLayer);
+        Box(floor, 6, 0.3f, false);
         return floor;
     }
 

@@ -11,7 +11,7 @@ public partial class Scene
     {
         var stage = Game.State[4].transform;
         // The snow field runs from -9 to the exit pit at 141.5, where the gate is its lid.
-        Surface(stage, "Ground", "Land", -9, 141.5f, Ground5, 1);
+        Surface(stage, "Ground", "Land", -9, 141.5f, Ground5);
 
         var cannon = Obj("enemyPhaoSt5", stage, 20, Ground5);
         EnemyBox(cannon.AddComponent<enemyPhaoSt5>(), 2, 1, 1);

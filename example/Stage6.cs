@@ -10,7 +10,7 @@ public partial class Scene
     void BuildStage6()
     {
         var stage = Game.State[5].transform;
-        Surface(stage, "Ground", "Land", -9, 93, Ground6, 1);
+        Surface(stage, "Ground", "Land", -9, 93, Ground6);
 
         var flame = Obj("luaphun", stage, 15, Ground6);
         flame.AddComponent<luaphun>();

@@ -6,7 +6,7 @@ public partial class Scene
     void BuildStage7()
     {
         var stage = Game.State[6].transform;
-        Surface(stage, "Ground", "Land", -9, 40, -3, 1);
+        Surface(stage, "Ground", "Land", -9, 40, -3);
         CameraEndMove[4].position = new Vector3(20, 0, 0);
 
         // The spiked wall on the way: it plays Attack once the player is within 2.

@@ -6,7 +6,7 @@ public partial class Scene
     void BuildStage8()
     {
         var stage = Game.State[7].transform;
-        Surface(stage, "Ground", "Land", -9, 60, -3, 1);
+        Surface(stage, "Ground", "Land", -9, 60, -3);
         CameraEndMove[5].position = new Vector3(46, 0, 0);
         EnemyBullet(Game.buletHoaNhaDan, 4);
         Game.buletDragon.tag = "enemy";

@@ -111,7 +111,7 @@ public class GameTests : Play
     }
 
     [Fact]
-    public void DownAndJumpDropsThroughAPlatform()
+    public void DownAndJumpDropsThroughAPlatformButNotTheBottomFloor()
     {
         Start();
         float ground = At.y;
@@ -121,6 +121,8 @@ public class GameTests : Play
         while (At.x < platform.min.x - 1) Do("wait 0.02");
         Do("tap x", "wait 0.4", "release right", "wait 1");
         Assert.Equal(platform.max.y, At.y, 2);
+        Do("press down", "wait 0.1", "tap x", "release down", "wait 1.5");
+        Assert.Equal(ground, At.y, 2);
         Do("press down", "wait 0.1", "tap x", "release down", "wait 1.5");
         Assert.Equal(ground, At.y, 2);
     }
