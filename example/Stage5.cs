@@ -47,18 +47,19 @@ public partial class Scene
         Animate(Game.BossState5, Clip("Open", 0.5f, false));
     }
 
-    /// <summary>The exit pit from x0 to x1: the stage's gate is a column that fills it up to the
+    /// <summary>The exit pit from x0 to x1: the stage's gate is its Land lid, flush with the
     /// ground's top (pivot at the pit's bottom), and `nextmap` waits inside, so the player drops
-    /// onto it only once the gate is hidden or flattened. The gate is not tagged Land, so the
-    /// player cannot drop through it.</summary>
+    /// onto it only once the gate is hidden or flattened. As Land the lid holds a dead player too,
+    /// and as a Surface it is too thin for the player's drop-through ray to find.</summary>
     void ExitPit(Transform stage, GameObject gate, float x0, float x1, float top)
     {
         const float bottom = -5;
         gate.transform.SetParent(stage);
         gate.transform.localPosition = new Vector3((x0 + x1) / 2, bottom);
         gate.layer = GroundLayer;
+        gate.tag = "Land";
         gate.SetActive(true);
-        Box(gate, x1 - x0, top - bottom, false, 0, (top - bottom) / 2);
+        Box(gate, x1 - x0, 0.3f, false, 0, top - bottom - 0.15f);
         Box(Obj("nextmap", stage, (x0 + x1) / 2, (top + bottom) / 2, "nextmap"), x1 - x0, top - bottom - 1, true);
     }
 

@@ -5,6 +5,8 @@ using Xunit;
 /// <summary>Stages 5 and 6 played from their start through the scene that example/ builds.</summary>
 public class Stage5And6Tests : Play
 {
+    const float Ground5 = -2.1f;
+
     /// <summary>The active spawned copies of a prefab.</summary>
     static GameObject[] Live(GameObject prefab) =>
         Engine.Objects.Where(o => o.activeInHierarchy && o.name == prefab.name + "(Clone)").ToArray();
@@ -27,8 +29,8 @@ public class Stage5And6Tests : Play
         Do("tap x", "wait 0.8");
     }
 
-    [Fact]
-    public void Stage5SnowField()
+    /// <summary>Stage 5 from its start to its boss; the player still holds right.</summary>
+    GameObject ToBoss5()
     {
         Enter(5);
         // Two hits, the cannon's shot to the left, the killing hit, a jump over the shot.
@@ -67,6 +69,13 @@ public class Stage5And6Tests : Play
         var boss = Live(Controller.BossState5).Single();
         Assert.Equal(new Vector3(138.58f, 2.19f), boss.transform.position);
         Assert.Equal(139.5f, Scene.Camera.transform.position.x);
+        return boss;
+    }
+
+    [Fact]
+    public void Stage5SnowField()
+    {
+        var boss = ToBoss5();
         // Up-forward from the left, out of reach of the shots that turn down at 134.58.
         Do("release right", "press left", "wait 0.3", "release left", "press up");
         Fire(9, "right");
@@ -91,6 +100,23 @@ public class Stage5And6Tests : Play
         Do("release up", "press right", "wait 5", "release right");
         Assert.Equal("STAGE 6 ENEGY ZONE", Controller.TxtNameState.text);
         Assert.True(Controller.PanelWin.activeSelf);
+    }
+
+    [Fact]
+    public void Stage5GoesOnWhenThePlayerIsKilledOnTheClosedGate()
+    {
+        ToBoss5();
+        // On over the gate, where the boss's shots come down.
+        for (int i = 0; i < 100 && Controller.Mang == 3; i++) Do("wait 0.1");
+        Do("release right", "wait 2.9");
+        // The gate holds the dead player, and he comes back by the camera.
+        Assert.Equal(2, Controller.Mang);
+        Assert.True(Player.transform.position.x > 141.5f);
+        Assert.Equal(Ground5, Player.transform.position.y, 2);
+        Do("wait 2");
+        Assert.False(Controller.PanelWin.activeSelf);
+        Assert.True(Player.transform.position.x < 141.5f);
+        Assert.Equal(Ground5, Player.transform.position.y, 2);
     }
 
     [Fact]
