@@ -63,6 +63,13 @@ public class Stage1Tests : Play
         Assert.False(box.activeSelf);
         var item = Assert.Single(GameObject.FindGameObjectsWithTag("s"));
         Assert.True(item.transform.position.y > box.transform.position.y);
+        // It lands and comes to rest, where the player walks over it.
+        Do("wait 2");
+        float rest = item.transform.position.x;
+        Do("wait 2");
+        Assert.Equal(rest, item.transform.position.x, 3);
+        Walk(rest + 1);
+        Assert.Equal(4, Player._bulletIndex);
     }
 
     [Fact]

@@ -121,17 +121,25 @@ public class Stage7And8Tests : Play
         JumpOver("buletHoaNhaDan");
         Assert.False(Named("HoaNhadanMap8").activeSelf);
 
-        // The dragon head spits at the player within 8; killed, it blows up its wall.
+        // The dragon head spits at the player within 8, and its wall holds him until it is
+        // killed; then it blows the wall up. Hit on the way, he comes back and walks into the
+        // wall while he flashes.
         Do("press right", "wait 3", "release right");
         WaitFor(() => Live("buletDragon").Length > 0, 4);
-        Shoot(5);
         JumpOver("buletDragon");
+        Do("press right");
+        WaitFor(() => Controller.Mang == 2);
+        Do("wait 3");
+        WaitFor(() => X > 29);
+        Do("wait 0.5", "release right");
+        Assert.InRange(X, 29, 29.5f);
+        Shoot(5);
         Assert.False(Named("DauRong").activeSelf);
         Assert.False(Named("TuongChan").activeSelf);
-        Assert.Equal(3, Controller.Mang);
+        Assert.Equal(2, Controller.Mang);
 
         // Past inboss8 the camera pans to the boss; killed, it hides its heart.
-        Do("press right", "wait 6", "release right", "wait 1");
+        Do("press right", "wait 4.5", "release right", "wait 1");
         Assert.Equal(46, Scene.Camera.transform.position.x, 1);
         var boss = Named("BossState8");
         for (int i = 0; i < 30 && boss.activeSelf; i++) Shoot(1);

@@ -76,7 +76,8 @@ namespace UnityEngine
         static bool Overlap(Bounds a, Bounds b) =>
             a.min.x < b.max.x && b.min.x < a.max.x && a.min.y < b.max.y && b.min.y < a.max.y;
 
-        /// <summary>Gravity, movement and landing for every body, then trigger messages.</summary>
+        /// <summary>Gravity, movement, landing with friction and pushes out of the sides of solid
+        /// colliders for every body, then trigger messages.</summary>
         internal static void Step(float dt)
         {
             var all = Colliders();
@@ -88,9 +89,9 @@ namespace UnityEngine
                 var own = all.Where(c => !c.isTrigger && bodyOf[c] == body).ToList();
                 var before = own.Select(c => c.bounds.min.y).ToList();
                 body.transform.position += (Vector3)(body.velocity * dt);
-                if (body.velocity.y > 0 || body.isKinematic) continue;
+                if (body.isKinematic) continue;
                 float lift = 0;
-                for (int i = 0; i < own.Count; i++)
+                for (int i = 0; i < own.Count && body.velocity.y <= 0; i++)
                 {
                     var b = own[i].bounds;
                     foreach (var ground in solid)
@@ -102,9 +103,22 @@ namespace UnityEngine
                 }
                 if (lift > 0)
                 {
+                    // Friction of the default material, 0.4, slows the sideways speed of a body at rest.
+                    float slow = Math.Max(0, Math.Abs(body.velocity.x) - 0.4f * 9.81f * body.gravityScale * dt);
                     body.transform.position += new Vector3(0, lift);
-                    body.velocity = new Vector2(body.velocity.x, 0);
+                    body.velocity = new Vector2(Math.Sign(body.velocity.x) * slow, 0);
                 }
+                // Where a solid collider is entered less deep sideways than upright, it was run into
+                // from the side: the body goes back out of it and stops that way.
+                foreach (var c in own)
+                    foreach (var ground in solid)
+                    {
+                        Bounds b = c.bounds, g = ground.bounds;
+                        float x = Math.Min(b.max.x, g.max.x) - Math.Max(b.min.x, g.min.x), y = Math.Min(b.max.y, g.max.y) - Math.Max(b.min.y, g.min.y);
+                        if (x <= 0 || x >= y) continue;
+                        body.transform.position += new Vector3(b.center.x < g.center.x ? -x : x, 0);
+                        body.velocity = new Vector2(0, body.velocity.y);
+                    }
             }
             var now = new HashSet<(Collider2D, Collider2D)>();
             var box = all.Select(c => c.bounds).ToList();
