@@ -82,14 +82,8 @@ public partial class Scene
         Animate(background, Clip("Background2Stand", 1, true), Clip("Background2", 8, false, ("StartAni", 0), ("EndAni", 8)));
     }
 
-    /// <summary>The floor under the whole corridor, ground for the player, the enemies and the items;
-    /// 0.3 thick, as a Surface.</summary>
-    GameObject Floor(Transform parent, string tag)
-    {
-        var floor = Obj("Floor", parent, 0, CorridorFloor - 0.15f, tag, GroundLayer);
-        Box(floor, 6, 0.3f, false);
-        return floor;
-    }
+    /// <summary>The floor under the whole corridor, ground for the player, the enemies and the items.</summary>
+    GameObject Floor(Transform parent, string tag) => Surface(parent, "Floor", tag, -3, 3, CorridorFloor);
 
     /// <summary>A gate at the corridor's end, centred on x 0, with three pieces that blow up in turn;
     /// a low one is hit only by a crouching shot. Tagged remove so that it goes back to its pool.</summary>
