@@ -82,7 +82,8 @@ namespace UnityEngine
         {
             var all = Colliders();
             var bodyOf = all.ToDictionary(c => c, c => c.attachedRigidbody);
-            var solid = all.Where(c => !c.isTrigger && bodyOf[c] == null).ToList();
+            // Colliders without a body stay put during the step: their bounds are found once.
+            var solid = all.Where(c => !c.isTrigger && bodyOf[c] == null).Select(c => c.bounds).ToList();
             foreach (var body in Engine.objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Rigidbody2D>()).Where(b => b != null).ToList())
             {
                 if (!body.isKinematic) body.velocity += Vector2.down * 9.81f * body.gravityScale * dt;
@@ -94,12 +95,9 @@ namespace UnityEngine
                 for (int i = 0; i < own.Count && body.velocity.y <= 0; i++)
                 {
                     var b = own[i].bounds;
-                    foreach (var ground in solid)
-                    {
-                        var g = ground.bounds;
+                    foreach (var g in solid)
                         if (b.min.x < g.max.x && g.min.x < b.max.x && before[i] >= g.max.y - 1e-4f && b.min.y < g.max.y)
                             lift = Math.Max(lift, g.max.y - b.min.y);
-                    }
                 }
                 if (lift > 0)
                 {
@@ -111,9 +109,9 @@ namespace UnityEngine
                 // Where a solid collider is entered less deep sideways than upright, it was run into
                 // from the side: the body goes back out of it and stops that way.
                 foreach (var c in own)
-                    foreach (var ground in solid)
+                    foreach (var g in solid)
                     {
-                        Bounds b = c.bounds, g = ground.bounds;
+                        var b = c.bounds;
                         float x = Math.Min(b.max.x, g.max.x) - Math.Max(b.min.x, g.min.x), y = Math.Min(b.max.y, g.max.y) - Math.Max(b.min.y, g.min.y);
                         if (x <= 0 || x >= y) continue;
                         body.transform.position += new Vector3(b.center.x < g.center.x ? -x : x, 0);
