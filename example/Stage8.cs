@@ -14,9 +14,8 @@ public partial class Scene
         Body(Game.buletDragon, true);
         Game.buletDragon.AddComponent<BuletBoss2>();
 
-        // The crouching gunner comes first: at hp 0 any trigger kills it, so it stands where the
-        // camera's checkin never reaches, and is hit low, by a crouching shot, below its own shot
-        // that starts 0.4 above it.
+        // The crouching gunner comes first, at hp 0, so that one player shot kills it; it is hit
+        // low, by a crouching shot, below its own shot that starts 0.4 above it.
         var gunner = Obj("EnemyNupBan", stage, 7.5f, -3, "enemy");
         Render(gunner, 0.8f, 0.5f);
         Box(gunner, 0.8f, 0.25f, true, 0, 0.125f);

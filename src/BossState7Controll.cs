@@ -47,7 +47,7 @@ public class BossState7Controll : IEnemyBasic
     {
         // Death is checked before damage is applied, so the killing hit is the one that lands
         // after HP has already reached zero.
-        if (HpEnemy <= 0)
+        if (HpEnemy <= 0 && (other.tag == "danThuong" || other.tag == "danM" || other.tag == "danS" || other.tag == "danL" || other.tag == "danF"))
         {
             IGameController.Instance.EffectNoCau.Spawn(transform.position);
             if(this.Gun1.activeInHierarchy)

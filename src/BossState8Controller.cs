@@ -13,9 +13,9 @@ public class BossState8Controller : IEnemyBasic
     }
     public override void OnTriggerEnter2D(Collider2D other)
     {
-        // HP is checked before the base class applies this hit, so death shows on the next trigger
-        // after HP reaches zero.
-        if (HpEnemy <= 0)
+        // HP is checked before the base class applies this hit, so death shows on the next player
+        // shot after HP reaches zero, the hit on which the base class scores the kill.
+        if (HpEnemy <= 0 && (other.tag == "danThuong" || other.tag == "danM" || other.tag == "danS" || other.tag == "danL" || other.tag == "danF"))
         {
             TimObj.SetActive(false);
             IGameController.Instance.EffectNoCau.Spawn(transform.position + Vector3.right);

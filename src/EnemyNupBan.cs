@@ -60,9 +60,9 @@ public class EnemyNupBan : IEnemyBasic
     }
     public override void OnTriggerEnter2D(Collider2D other)
     {
-        // Death is checked before any tag test, so any trigger contact after HP reaches zero
-        // disables it.
-        if (HpEnemy <= 0)
+        // The base handler is never called, so HP stays at MaxHpEnemy; at zero the first player
+        // shot disables it.
+        if (HpEnemy <= 0 && (other.tag == "danThuong" || other.tag == "danM" || other.tag == "danS" || other.tag == "danL" || other.tag == "danF"))
         {
             IGameController.Instance.EffectEnemy2Die.Spawn(transform.position).GetComponent<Rigidbody2D>().velocity = new Vector2(1, 4);
             gameObject.SetActive(false);

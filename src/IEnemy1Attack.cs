@@ -137,7 +137,7 @@ public class IEnemy1Attack : IEnemyBasic
    {
        // HP is checked before base handling, so the death effect plays only on the hit after HP
        // has already reached 0.
-       if (HpEnemy <= 0)
+       if (HpEnemy <= 0 && (other.tag == "danThuong" || other.tag == "danM" || other.tag == "danS" || other.tag == "danL" || other.tag == "danF"))
        {
            var ef = IGameController.Instance.EffectEnemy2Die.Spawn(transform.position);
            ef.GetComponent<Rigidbody2D>().velocity = new Vector2(1, 4);

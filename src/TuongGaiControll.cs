@@ -20,7 +20,7 @@ public class TuongGaiControll : IEnemyBasic
     public override void OnTriggerEnter2D(Collider2D other)
     {
        // On death two blasts spawn, one and two units above, each with the death sound.
-       if(HpEnemy <= 0)
+       if(HpEnemy <= 0 && (other.tag == "danThuong" || other.tag == "danM" || other.tag == "danS" || other.tag == "danL" || other.tag == "danF"))
        {
            IGameController.Instance.EffectNoCau.Spawn(transform.position + Vector3.up * 2);
             SoundManagerController.Instance.PlaySound(SoundManagerController.Instance.EnemyDie,1);

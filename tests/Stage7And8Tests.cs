@@ -67,6 +67,12 @@ public class Stage7And8Tests : Play
         Assert.True(shot.x < 0 && shot.y < 0);
         Do("press left", "wait 0.4", "release left", "wait 1.5", "tap right");
         Assert.Equal(3, Controller.Mang);
+        for (int i = 0; i < 30 && boss.HpEnemy > 0; i++) Do("tap z", "wait 0.8");
+        // At hp 0 its next minions come out of its door over it, and it stands; a shot kills it.
+        WaitFor(() => boss.CuaMap7.CurrentState == "Attack", 8);
+        Do("wait 1.6");
+        Assert.NotEmpty(Live("EnemyState7"));
+        Assert.True(boss.gameObject.activeSelf);
         for (int i = 0; i < 30 && boss.gameObject.activeSelf; i++) Shoot(1);
         Assert.False(boss.gameObject.activeSelf);
         Assert.False(boss.Gun1.activeSelf);
@@ -142,8 +148,16 @@ public class Stage7And8Tests : Play
         Do("press right", "wait 4.5", "release right", "wait 1");
         Assert.Equal(46, Scene.Camera.transform.position.x, 1);
         var boss = Named("BossState8");
+        for (int i = 0; i < 30 && boss.GetComponent<IEnemyBasic>().HpEnemy > 0; i++) Do("tap z", "wait 0.8");
+        // At hp 0 the player walks into it: he dies and it stands; his next shot kills it and scores.
+        int score = Controller.Score;
+        Do("press right");
+        WaitFor(() => Controller.Mang == 1);
+        Do("release right", "wait 4");
+        Assert.True(boss.activeSelf);
         for (int i = 0; i < 30 && boss.activeSelf; i++) Shoot(1);
         Assert.False(boss.activeSelf);
+        Assert.Equal(score + 100, Controller.Score);
         Assert.False(Named("TimObj").activeSelf);
 
         Do("press right");
