@@ -383,12 +383,12 @@ public class IGameController : MonoBehaviour
         TxtHiScoreWin.text = PlayerPrefs.GetInt("MaxScore", 0).ToString();
     }
     /// <summary>
-    /// checkwin is set first so later CheckLose and btnPause calls are ignored. level is raised
-    /// before ShowText so the title names the next stage.
+    /// checkwin is set last, after ResetData, so later CheckLose and btnPause calls are ignored
+    /// until the next stage or home clears it. level is raised before ShowText so the title names
+    /// the next stage.
     /// </summary>
     public void CheckWin()
     {
-        checkwin = true;
         PanelMenu.SetActive(false);
         PanelWin.SetActive(true);
         Player.SetActive(false);
@@ -405,6 +405,7 @@ public class IGameController : MonoBehaviour
         });
         JoyStickControl.SetActive(false);
         ResetData();
+        checkwin = true;
     }
     /// <summary>
     /// A loss after a win is ignored. The lose panel appears after 2 seconds of scaled time.

@@ -213,6 +213,11 @@ public class Stage1Tests : Play
         Assert.Equal(PlayerPrefs.GetInt("MaxScore").ToString(), Controller.TxtHiScoreWin.text);
         Assert.True(API.BannerShown);
         Assert.True(Controller.btnNextWin.activeInHierarchy);
+        // A death reported once the stage is won is ignored.
+        Controller.CheckLose();
+        Do("wait 2.5");
+        Assert.False(Controller.PanelLose.activeSelf);
+        Assert.NotEqual("SoundLose", Scene.Sound.BackgroundSound.clip.name);
     }
 
     [Fact]
