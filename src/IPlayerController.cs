@@ -86,7 +86,7 @@ public class IPlayerController : MonoBehaviour
         _angle = 0;
         banlientuc = false;
         ShowMang();
-        StartCoroutine(DoimauGameObj());
+        StartCoroutine(nameof(DoimauGameObj));
     }
 
     public void ShowMang()
@@ -545,7 +545,7 @@ public class IPlayerController : MonoBehaviour
         if (_bulletIndex==1)
         {
             StopCoroutine(nameof(Giuban));
-            StartCoroutine(Giuban());
+            StartCoroutine(nameof(Giuban));
         }
 
         else
@@ -733,7 +733,8 @@ public class IPlayerController : MonoBehaviour
 
         else if (other.tag == "b")
         {
-            StartCoroutine(DoimauGameObj());
+            StopCoroutine(nameof(DoimauGameObj));
+            StartCoroutine(nameof(DoimauGameObj));
             other.Recycle();
             SoundManagerController.Instance.PlaySound(SoundManagerController.Instance.Nhatdan, 1f);
 

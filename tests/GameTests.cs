@@ -143,7 +143,11 @@ public class GameTests : Play
     public void ItemsWalkedOverChangeWeaponLockAndShield()
     {
         Start();
-        Do("wait 4");
+        // B while the start's flash runs: its own flash outlasts it.
+        Controller.ItemDanB.Spawn(At + Vector3.right);
+        Do("press right", "wait 0.5", "release right", "wait 2.7");
+        Assert.True(Player._baove);
+        Do("wait 2");
         Assert.False(Player._baove);
         foreach (var (item, weapon) in new[] { (Controller.ItemDanS, 4), (Controller.ItemDanL, 2), (Controller.ItemDanM, 1), (Controller.ItemDanF, 3) })
         {
@@ -167,6 +171,10 @@ public class GameTests : Play
         Assert.Equal(4, Game.Bullets);
         Do("release z", "wait 2");
         Assert.Equal(0, Game.Bullets);
+        // Pressed again before the first round: the new press's loop is the only one.
+        Do("press z", "wait 0.1", "release z", "wait 0.12", "press z", "wait 0.6");
+        Assert.Equal(2, Game.Bullets);
+        Do("release z", "wait 2");
 
         Controller.ItemDanS.Spawn(At + Vector3.right);
         Do("press right", "wait 0.5", "release right", "wait 1", "tap z");
