@@ -45,6 +45,7 @@ public class TankSt5 : global::IEnemyBasic
                 // Lets the camera scroll again after it was frozen when the tank spawned.
                 IGameController.Instance.CameraPause = false;
                 StopCoroutine("BanDan");
+                transform.DOKill();
                 gameObject.Recycle();
             }
         }

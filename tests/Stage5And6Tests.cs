@@ -29,8 +29,8 @@ public class Stage5And6Tests : Play
         Do("tap x", "wait 0.8");
     }
 
-    /// <summary>Stage 5 from its start to its boss; the player still holds right.</summary>
-    GameObject ToBoss5()
+    /// <summary>Stage 5 from its start to the tank's spawn, which it returns.</summary>
+    GameObject ToTank()
     {
         Enter(5);
         // Two hits, the cannon's shot to the left, the killing hit, a jump over the shot.
@@ -46,7 +46,13 @@ public class Stage5And6Tests : Play
 
         // The camera's checkin meets SpwanTank: the camera stops and the tank drives in.
         Do("press right", "wait 7.2", "release right");
-        var tank = Live(Controller.TankSt5).Single();
+        return Live(Controller.TankSt5).Single();
+    }
+
+    /// <summary>Stage 5 from its start to its boss; the player still holds right.</summary>
+    GameObject ToBoss5()
+    {
+        var tank = ToTank();
         float camera = Scene.Camera.transform.position.x;
         Assert.True(Controller.CameraPause);
         Do("press left", "wait 2.5", "release left", "tap right", "wait 5.5");
@@ -100,6 +106,19 @@ public class Stage5And6Tests : Play
         Do("release up", "press right", "wait 5", "release right");
         Assert.Equal("STAGE 6 ENEGY ZONE", Controller.TxtNameState.text);
         Assert.True(Controller.PanelWin.activeSelf);
+    }
+
+    [Fact]
+    public void Stage5TankShotOnItsWayInStaysWhereItFell()
+    {
+        var tank = ToTank();
+        Do("wait 1");
+        Fire(4);
+        Do("wait 0.5");
+        Assert.False(tank.activeSelf || Controller.CameraPause);
+        var fell = tank.transform.position;
+        Do("wait 6");
+        Assert.Equal(fell, tank.transform.position);
     }
 
     [Fact]
