@@ -39,9 +39,9 @@ public class Boss1Controll : IEnemyBasic {
 				// recycled.
 				HpEnemy--;
 				other.Recycle ();
-			} else {
-				// Restarting by name means extra hits after death restart the sequence instead of
-				// running several copies at once.
+			} else if (Boss_1 [0].activeSelf) {
+				// The sequence runs once: it hides part 0 first, so hits after death do not
+				// restart it.
 				StopCoroutine ("XuLyBoss");
 				StartCoroutine ("XuLyBoss");
 			}

@@ -145,6 +145,7 @@ public class Gun1 : IEnemyBasic
         if (Angle > -160 && Angle <= -135)
         {
             EnemyAni.Play("Gun1_11");
+            Angle = -145;
         }
     }
     IEnumerator CreateBullet()

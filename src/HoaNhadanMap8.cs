@@ -10,8 +10,8 @@ public class HoaNhadanMap8 : IEnemyBasic
     public override void Start()
     {
         base.Start();
-        // The integer overload excludes the maximum, so this is always 2.
-        TimeAttack = Random.Range(2,3);
+        // The float overload, so the interval is 2 to 3 s.
+        TimeAttack = Random.Range(2f,3f);
     }
     public override void Update()
     {

@@ -86,7 +86,7 @@ public class IEnemy2 : IEnemyBasic
         {
             gameObject.Recycle();
         }else if (transform.position.y < Camera.main.transform.position.y -
-            Camera.main.orthographicSize * Camera.main.aspect-1f)
+            Camera.main.orthographicSize-1f)
         {
             gameObject.Recycle();
         }

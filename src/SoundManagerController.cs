@@ -62,8 +62,8 @@ public class SoundManagerController : MonoBehaviour {
 				return;
 			}
 		}
-		// The newly added source keeps its default volume, not _volume.
 		var newsound = gameObject.AddComponent<AudioSource>();
+		newsound.volume = _volume;
 		newsound.clip = sound;
 		newsound.Play();
 		AudioSources.Add (newsound);
