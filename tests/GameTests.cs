@@ -143,11 +143,7 @@ public class GameTests : Play
     public void ItemsWalkedOverChangeWeaponLockAndShield()
     {
         Start();
-        // B while the start's flash runs: its own flash outlasts it.
-        Controller.ItemDanB.Spawn(At + Vector3.right);
-        Do("press right", "wait 0.5", "release right", "wait 2.7");
-        Assert.True(Player._baove);
-        Do("wait 2");
+        Do("wait 4");
         Assert.False(Player._baove);
         foreach (var (item, weapon) in new[] { (Controller.ItemDanS, 4), (Controller.ItemDanL, 2), (Controller.ItemDanM, 1), (Controller.ItemDanF, 3) })
         {

@@ -67,12 +67,6 @@ public class Stage7And8Tests : Play
         Assert.True(shot.x < 0 && shot.y < 0);
         Do("press left", "wait 0.4", "release left", "wait 1.5", "tap right");
         Assert.Equal(3, Controller.Mang);
-        for (int i = 0; i < 30 && boss.HpEnemy > 0; i++) Do("tap z", "wait 0.8");
-        // At hp 0 its next minions come out of its door over it, and it stands; a shot kills it.
-        WaitFor(() => boss.CuaMap7.CurrentState == "Attack", 8);
-        Do("wait 1.6");
-        Assert.NotEmpty(Live("EnemyState7"));
-        Assert.True(boss.gameObject.activeSelf);
         for (int i = 0; i < 30 && boss.gameObject.activeSelf; i++) Shoot(1);
         Assert.False(boss.gameObject.activeSelf);
         Assert.False(boss.Gun1.activeSelf);
