@@ -76,9 +76,9 @@ public class IEnemy1Attack : IEnemyBasic
         // Update direction
         Direct = (IPlayerController.Instance.transform.position - transform.position);
         
-        // 57.29578 converts radians to degrees, giving -180 to 180 with 0 pointing right. For
-        // example, the player straight above gives 90.
-        Angle = Mathf.Atan2(Direct.y, Direct.x) * 57.29578f;
+        // Degrees from -180 to 180 with 0 pointing right; for example, the player straight above
+        // gives 90.
+        Angle = Mathf.Atan2(Direct.y, Direct.x) * Mathf.Rad2Deg;
         // Above 30° uses the up pose and below -30° the down pose. Everything else, including both
         // horizontal sides, uses pose 1.
         if (Angle < 150 && Angle > 30)
