@@ -16,7 +16,7 @@ public class EnemyBoss8 : IEnemyBasic
             transform.DOMoveY(transform.position.y - 1.5f,0.4f).OnComplete(()=>{
                 transform.DOMoveY(transform.position.y + 1.5f,0.3f).OnComplete(()=>{
                     transform.DOMoveX(transform.position.x - 12f ,6f).SetEase(Ease.Linear).OnComplete(()=>{
-                        base.gameObject.Recycle();
+                        gameObject.Recycle();
                     });
                 });
             });
@@ -26,7 +26,7 @@ public class EnemyBoss8 : IEnemyBasic
             transform.DOMoveY(transform.position.y + 1.5f,0.4f).OnComplete(()=>{
                 transform.DOMoveY(transform.position.y - 1.5f,0.3f).OnComplete(()=>{
                     transform.DOMoveX(transform.position.x - 12f ,6f).SetEase(Ease.Linear).OnComplete(()=>{
-                        base.gameObject.Recycle();
+                        gameObject.Recycle();
                     });
                 });
             });

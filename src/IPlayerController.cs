@@ -170,7 +170,7 @@ public class IPlayerController : MonoBehaviour
             {
                 if(IGameController.Instance._manboss_bool)
                 {
-                    _ani.SetFloat("boss",(float)1);
+                    _ani.SetFloat("boss",1);
                     AttackPos = AttackPos3;
                 }
                 else
@@ -305,7 +305,7 @@ public class IPlayerController : MonoBehaviour
                 else _angle = 180;
                 AttackPosIndex = 4;
             }
-            if (!_isJumping && !falling && !jump_down||(!_isJumping && !falling && !jump_down))
+            if (!_isJumping && !falling && !jump_down)
             {
                 ani = (int) AniState.BANDUOI;
             }

@@ -15,9 +15,9 @@ public class ItemBay : IEnemyBasic
     public byte loaiDan=1;
     public override void OnEnable()
     {
-        base.CancelInvoke();
+        CancelInvoke();
         // Flips direction every 0.6 s, starting at once so post is set before the first movement.
-        base.InvokeRepeating("InvokeMove",0,0.6f);
+        InvokeRepeating("InvokeMove",0,0.6f);
     }
     public override void Update()
     {
@@ -93,6 +93,6 @@ public class ItemBay : IEnemyBasic
     /// </summary>
     void OnDisable()
     {
-        base.CancelInvoke();
+        CancelInvoke();
     }
 }

@@ -4,7 +4,7 @@ using Assets.script;
 /// <summary>
 /// Trigger that spawns the tank and freezes the camera once when the check-in collider touches it.
 /// </summary>
-public class SpwanTank : UnityEngine.MonoBehaviour
+public class SpwanTank : MonoBehaviour
 {
     private void OnTriggerEnter2D(Collider2D other)
     {

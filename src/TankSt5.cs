@@ -8,7 +8,7 @@ using DG.Tweening;
 /// Tank that drives to one unit left of the camera centre over 7 seconds, then fires every 0.8 s
 /// until destroyed.
 /// </summary>
-public class TankSt5 : global::IEnemyBasic
+public class TankSt5 : IEnemyBasic
 {
     public override void OnEnable()
     {
