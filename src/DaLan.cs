@@ -51,7 +51,7 @@ public class DaLan : IEnemyBasic
     {
         yield return new WaitForSeconds(0.2f);
         float elapsed = 0.0f;
-        Vector3 originalCamPos = transform.position;
+        Vector3 originalPos = transform.position;
         while (elapsed < 1.5f)
         {
             elapsed += Time.deltaTime;
@@ -61,10 +61,10 @@ public class DaLan : IEnemyBasic
             float damper = 1.0f - Mathf.Clamp(4.0f * percentComplete - 3.0f, 0.0f, 1.0f);
             float x = Random.value * 2.0f - 1.0f;
             x *= shake * damper;
-            transform.position = new Vector3(originalCamPos.x + x, originalCamPos.y, originalCamPos.z);
+            transform.position = new Vector3(originalPos.x + x, originalPos.y, originalPos.z);
             yield return null;
         }
-        transform.position = originalCamPos;
+        transform.position = originalPos;
         _ani.enabled = true;
         _rigidbody.isKinematic = false;
         colider.enabled = true;

@@ -26,17 +26,17 @@ public class EnemyWater : IEnemyBasic
  
     public override void Update()
     {
-        float percent;
+        float distance;
         // Level 3 scrolls vertically, so distance is measured in y instead of x.
         if (IGameController.Instance.level != 3)
         {
-            percent = Mathf.Abs(transform.position.x - IPlayerController.Instance.transform.position.x);
+            distance = Mathf.Abs(transform.position.x - IPlayerController.Instance.transform.position.x);
         }
         else
         {
-            percent = Mathf.Abs(transform.position.y - IPlayerController.Instance.transform.position.y);
+            distance = Mathf.Abs(transform.position.y - IPlayerController.Instance.transform.position.y);
         }
-        if (percent <= 7)
+        if (distance <= 7)
         {
             CountTimeAttack += Time.deltaTime;
             if (CountTimeAttack >= 5)
@@ -51,19 +51,17 @@ public class EnemyWater : IEnemyBasic
         _spriteRenderer.sprite = Sprites[1];
         Collider2D.enabled = true;
         yield return new WaitForSeconds(0.5f);
-        // Local variable shadows the component's gameObject; the recycle in the callback acts on
-        // the shell, not this enemy.
-        GameObject gameObject = IGameController.Instance.BuletEnemyWater.Spawn(transform.position + Vector3.up);
-        gameObject.transform.DOMoveY((gameObject.transform.position.y + 3), 1).OnComplete(() =>
+        GameObject shell = IGameController.Instance.BuletEnemyWater.Spawn(transform.position + Vector3.up);
+        shell.transform.DOMoveY((shell.transform.position.y + 3), 1).OnComplete(() =>
         {
-            gameObject.Recycle();
-            IGameController.Instance.EffectNoCau.Spawn(gameObject.transform.position);
-            GameObject bullet1 = IGameController.Instance.Boss1Bullet.Spawn(gameObject.transform.position);
+            shell.Recycle();
+            IGameController.Instance.EffectNoCau.Spawn(shell.transform.position);
+            GameObject bullet1 = IGameController.Instance.Boss1Bullet.Spawn(shell.transform.position);
             // Spread shots go left, up and right, each with upward speed 1, at ±3.2 horizontally.
             bullet1.GetComponent<Rigidbody2D>().velocity = new Vector2(-3.2f, 1);
-            GameObject bullet2 = IGameController.Instance.Boss1Bullet.Spawn(gameObject.transform.position);
+            GameObject bullet2 = IGameController.Instance.Boss1Bullet.Spawn(shell.transform.position);
             bullet2.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 1);
-            GameObject bullet3 = IGameController.Instance.Boss1Bullet.Spawn(gameObject.transform.position);
+            GameObject bullet3 = IGameController.Instance.Boss1Bullet.Spawn(shell.transform.position);
             bullet3.GetComponent<Rigidbody2D>().velocity = new Vector2(3.2f, 1);
         });
         // Stays surfaced and hittable for 2.5 s in total before submerging.

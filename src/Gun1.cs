@@ -34,23 +34,23 @@ public class Gun1 : IEnemyBasic
         {
             return;
         }
-        float percent;
+        float distance;
         if (IGameController.Instance.level!=3)
         {
-            percent = IPlayerController.Instance.transform.position.x - transform.position.x;
+            distance = IPlayerController.Instance.transform.position.x - transform.position.x;
         }
         else
         {
-            percent = IPlayerController.Instance.transform.position.y - transform.position.y;
+            distance = IPlayerController.Instance.transform.position.y - transform.position.y;
         }
         // Signed distance: only the player being ahead past half the view width closes it; being
         // behind just keeps it waiting.
-        if (percent > Camera.main.orthographicSize * Camera.main.aspect)
+        if (distance > Camera.main.orthographicSize * Camera.main.aspect)
         {
             EnemyAni.Play("Gun1_Close");
             isClose = true;
         }
-        else if (Mathf.Abs(percent) <= Camera.main.orthographicSize * Camera.main.aspect && !isActive)
+        else if (Mathf.Abs(distance) <= Camera.main.orthographicSize * Camera.main.aspect && !isActive)
         {
             EnemyAni.Play("Gun1_Open");
             isActive = true;

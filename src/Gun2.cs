@@ -30,22 +30,22 @@ public class Gun2 : IEnemyBasic
         {
             return;
         }
-        float percent;
+        float distance;
         if (IGameController.Instance.level != 3)
         {
-            percent = IPlayerController.Instance.transform.position.x - transform.position.x;
+            distance = IPlayerController.Instance.transform.position.x - transform.position.x;
         }
         else
         {
-            percent = IPlayerController.Instance.transform.position.y - transform.position.y;
+            distance = IPlayerController.Instance.transform.position.y - transform.position.y;
         }
         // Closes 1 unit before the half-width limit, earlier than it opens.
-        if (percent >= Camera.main.orthographicSize * Camera.main.aspect - 1)
+        if (distance >= Camera.main.orthographicSize * Camera.main.aspect - 1)
         {
             transform.DOScaleY(0, 0.5f).OnComplete(() => { gameObject.SetActive(false); });
             isClose = true;
         }
-        else if (Mathf.Abs(percent) <= Camera.main.orthographicSize * Camera.main.aspect && !isActive)
+        else if (Mathf.Abs(distance) <= Camera.main.orthographicSize * Camera.main.aspect && !isActive)
         {
             transform.DOScaleY(1, 0.5f);
             isActive = true;

@@ -94,8 +94,8 @@ public class IEnemy2 : IEnemyBasic
         if (sprite.flipX)
         {
             // A wall probe 0.1 ahead at half-unit height reverses the direction and the sprite.
-            var p = Physics2D.Raycast(EnemyTransform.position + Vector3.up / 2, Vector2.right, .1f,IPlayerController.Instance.GroundMask);
-            if (p.collider != null)
+            var hitWall = Physics2D.Raycast(EnemyTransform.position + Vector3.up / 2, Vector2.right, .1f,IPlayerController.Instance.GroundMask);
+            if (hitWall.collider != null)
             {
                 sprite.flipX = false;
                 Direct = Vector3.left;
@@ -103,8 +103,8 @@ public class IEnemy2 : IEnemyBasic
         }
         else
         {
-            var p = Physics2D.Raycast(EnemyTransform.position + Vector3.up / 2, Vector2.left, .1f,IPlayerController.Instance.GroundMask);
-            if (p.collider != null)
+            var hitWall = Physics2D.Raycast(EnemyTransform.position + Vector3.up / 2, Vector2.left, .1f,IPlayerController.Instance.GroundMask);
+            if (hitWall.collider != null)
             {
                 sprite.flipX = true;
                 Direct = Vector3.right;

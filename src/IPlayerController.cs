@@ -56,8 +56,8 @@ public class IPlayerController : MonoBehaviour
     private float posGiu_x1;
     private float posGiu_x2;
     private Vector2 sizemap2;
-    private SpriteRenderer material;
-    private bool _is;
+    private SpriteRenderer sprite;
+    private bool _isJoyMoving;
     private bool jump_down;
     [SerializeField] private bool _giuban;
     private bool banlientuc;
@@ -69,7 +69,7 @@ public class IPlayerController : MonoBehaviour
         // Half the visible width in world units, e.g. aspect 1.78 at size 5 gives about 8.9 either
         // side of the camera centre.
         _camW = Camera.main.aspect* Camera.main.orthographicSize;
-        material = GetComponent<SpriteRenderer>();
+        sprite = GetComponent<SpriteRenderer>();
         _rigid = GetComponent<Rigidbody2D>();
         _ani = GetComponent<Animator>();
     }
@@ -338,8 +338,8 @@ public class IPlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets _is so the next EndMove call takes effect; EndMove without a prior stick input does
-    /// nothing.
+    /// Sets _isJoyMoving so the next EndMove call takes effect; EndMove without a prior stick input
+    /// does nothing.
     /// </summary>
     void EndJoy()
     {
@@ -348,13 +348,13 @@ public class IPlayerController : MonoBehaviour
         _isCheoUp = false;
         _isUp = false;
         _isDown = false;
-        _is = true;
+        _isJoyMoving = true;
     }
 
     public void EndMove()
     {
-        if (_is == false) return;
-        _is = false;
+        if (_isJoyMoving == false) return;
+        _isJoyMoving = false;
         _isMoving = false;
         _isCheoDown = false;
         _isCheoUp = false;
@@ -941,18 +941,18 @@ public class IPlayerController : MonoBehaviour
         {
             if (count <= 0)
             {
-                material.color = new Color(1,1,1,1);
+                sprite.color = new Color(1,1,1,1);
                 _baove = false;
                 break;
             }
 
             if (check)
             {
-                material.color = new Color(1f, 1f, 1f, 1f);
+                sprite.color = new Color(1f, 1f, 1f, 1f);
             }
             else
             {
-                material.color = new Color(1f, 0.5f, 0.5f, 1f);
+                sprite.color = new Color(1f, 0.5f, 0.5f, 1f);
             }
             
             check = !check;

@@ -28,9 +28,9 @@ public class ISpawnEnemyMap2 : MonoBehaviour
 
     void CreateEnemy()
     {
-        // Random.Range(0,100) gives 0 to 99, so i <= 30 takes 31 of 100 values.
-        int i = Random.Range(0, 100);
-        if (i <= 30)
+        // Random.Range(0,100) gives 0 to 99, so rd <= 30 takes 31 of 100 values.
+        int rd = Random.Range(0, 100);
+        if (rd <= 30)
         {
             StartCoroutine(CreateEnemy1());
         }
@@ -43,21 +43,21 @@ public class ISpawnEnemyMap2 : MonoBehaviour
     {
         // Of 100 values, 51 spawn one basic enemy, 5 a jumping one, 5 a running one, and the other
         // 39 two basic enemies 0.3 s apart.
-        int a = Random.Range(0, 100);
-        if (a <= 50)
+        int rd = Random.Range(0, 100);
+        if (rd <= 50)
         {
             yield return new WaitForSeconds(0.3f);
             EnemyPrefab.Spawn(transform.position);
             _countEnemy += 1;
         }
-        else if (a<=55)
+        else if (rd<=55)
         {
             yield return new WaitForSeconds(0.3f);
 
             IGameController.Instance.EnemyDoMap2Nhay.Spawn(transform.position);
             _countEnemy += 1;
         }
-        else if (a<=60)
+        else if (rd<=60)
         {
             yield return new WaitForSeconds(0.3f);
 
@@ -78,14 +78,14 @@ public class ISpawnEnemyMap2 : MonoBehaviour
     IEnumerator CreateEnemy2()
     {
         // Of 100 values, 31 spawn one enemy, 20 a burst of four, and 49 a pair, each 0.3 s apart.
-        int a = Random.Range(0, 100);
-        if (a <= 30)
+        int rd = Random.Range(0, 100);
+        if (rd <= 30)
         {
             yield return new WaitForSeconds(0.3f); 
             EnemyPrefab2.Spawn(transform.position);
             _countEnemy += 1;
         }
-        else if (a <= 50)
+        else if (rd <= 50)
         {
             yield return new WaitForSeconds(0.3f);
             EnemyPrefab2.Spawn(transform.position);

@@ -21,9 +21,9 @@ public class MatthanBanDan : IEnemyBasic
     void Attack()
     {
         // Angle in degrees from this turret to the player, passed to the bullet as its heading.
-        var s = Mathf.Atan2(IPlayerController.Instance.transform.position.y - transform.position.y, IPlayerController.Instance.transform.position.x - transform.position.x) * Mathf.Rad2Deg;
+        var angle = Mathf.Atan2(IPlayerController.Instance.transform.position.y - transform.position.y, IPlayerController.Instance.transform.position.x - transform.position.x) * Mathf.Rad2Deg;
         BulletMove Bul = IGameController.Instance.Bullet.Spawn().GetComponent<BulletMove>();
-        Bul.InitBulletMap2(transform.position + Vector3.up / 4, s);
+        Bul.InitBulletMap2(transform.position + Vector3.up / 4, angle);
     }
     public override void OnTriggerEnter2D(Collider2D other)
     {

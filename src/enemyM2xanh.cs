@@ -74,8 +74,8 @@ public class enemyM2xanh : IEnemyBasic
     {
         // Random.Range(0, 100) gives 0 to 99, so 0 to 80 is 81 values: about an 81% chance to fire
         // on each one-second tick, and only while grounded.
-        int bulletangle = Random.Range(0, 100);
-        if (bulletangle <= 80 && checkdown == true)
+        int rd = Random.Range(0, 100);
+        if (rd <= 80 && checkdown == true)
         {
             if (transform.position.x > -1.15f)
             {
